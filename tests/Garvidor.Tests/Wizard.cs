@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -10,8 +12,8 @@ using Microsoft.Win32;
 namespace Garvidor.Tests
 {
     /// <summary>
-    /// Drives a real SetupForm through its own controls, on a UI thread of its own as
-    /// Program.Main's [STAThread] gives it.
+    /// Drives a real SetupForm through its own controls, on an STA thread as Program.Main's
+    /// [STAThread] gives it.
     /// </summary>
     sealed class Wizard : IDisposable
     {
@@ -26,18 +28,37 @@ namespace Garvidor.Tests
             Pump();
         }
 
-        /// <summary>Runs body on an STA thread with no synchronization context but the form's.</summary>
+        static readonly BlockingCollection<Action> uiWork = new BlockingCollection<Action>();
+
+        /// <summary>
+        /// One UI thread serves every test: Mono's WindowsFormsSynchronizationContext posts to the
+        /// thread that first used it, so a BackgroundWorker's completion reaches no later thread.
+        /// </summary>
+        static Wizard()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action work in uiWork.GetConsumingEnumerable()) work();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        /// <summary>Runs body on the UI thread and waits for it.</summary>
         public static void Run(Action body)
         {
             Exception error = null;
-            Thread thread = new Thread(() =>
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                uiWork.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception ex) { error = ex; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
 
@@ -109,15 +130,17 @@ namespace Garvidor.Tests
         }
 
         /// <summary>
-        /// Removes what an install left: the uninstaller's own clean-up first, then what neither
-        /// uninstall path removes.
+        /// Removes what an install into folder left: the uninstaller's own clean-up first, then
+        /// what neither uninstall path removes, and the temp folder around folder.
         /// </summary>
-        public static void RemoveInstall()
+        public static void RemoveInstall(string folder)
         {
             ObneVel.Program.DeepClean(null);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.pdf", false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\http", false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdf", false);
+            string parent = Path.GetDirectoryName(folder);
+            if (Directory.Exists(parent)) Directory.Delete(parent, true);
         }
 
         public void Dispose()
