@@ -207,7 +207,7 @@ namespace GarvidorSetup
             headerPanel.Paint += (s, e) =>
             {
                 // Draws the separator on the header's last pixel row. With height 60 that is y 59.
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(210, 210, 210)), 0, 59, 500, 59);
+                using (Pen pen = new Pen(Color.FromArgb(210, 210, 210))) e.Graphics.DrawLine(pen, 0, 59, 500, 59);
             };
 
             lblHeaderTitle = new Label
@@ -248,7 +248,7 @@ namespace GarvidorSetup
             {
                 // The navigation separator sits on the panel's top row, y 0, directly below the
                 // content panel.
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(210, 210, 210)), 0, 0, 500, 0);
+                using (Pen pen = new Pen(Color.FromArgb(210, 210, 210))) e.Graphics.DrawLine(pen, 0, 0, 500, 0);
             };
 
             btnBack = new Button
@@ -1926,8 +1926,7 @@ namespace GarvidorSetup
             try
             {
                 // Uninstall skips the location and task pages and goes straight to the work step.
-                // The folder it works on is whatever the path box holds, which UpdateDefaultPath
-                // filled with the detected location.
+                // The folder it works on is the detected location, whatever the path box holds.
                 if (currentStep == 2 && isExistingInstall && radioActionUninstall.Checked)
                 {
                     ShowStep(5);
@@ -2001,8 +2000,9 @@ namespace GarvidorSetup
             BackgroundWorker bw = new BackgroundWorker();
             bw.DoWork += (s, e) =>
             {
-                // Read once at the start. Every later step of this run, including the uninstall
-                // path, uses this folder.
+                // Read once at the start. Every later install or repair step of this run uses this
+                // folder. Uninstall works on the detected location instead, since the box may still
+                // hold a folder typed on step 3 before going back to step 2.
                 string targetDir = txtInstallPath.Text;
 
                 // Terminate running Garvidor processes before updating / uninstalling to avoid file-lock errors
@@ -2014,7 +2014,7 @@ namespace GarvidorSetup
                 {
                     // Perform Uninstallation
                     lblStatus.Invoke(new MethodInvoker(() => lblStatus.Text = "Uninstalling Garvidor..."));
-                    PerformUninstallation(targetDir);
+                    PerformUninstallation(existingInstallLocation);
                 }
                 else
                 {
@@ -2220,8 +2220,8 @@ namespace GarvidorSetup
 
             // Known install directories
             List<string> installCandidates = new List<string>();
-            // The same folder can appear twice, e.g. when targetDir equals the detected location.
-            // The Exists check below makes the second delete a no-op.
+            // The wizard passes the detected location as targetDir, so the same folder appears
+            // twice. The Exists check below makes the second delete a no-op.
             if (!string.IsNullOrEmpty(targetDir)) installCandidates.Add(targetDir);
             if (!string.IsNullOrEmpty(existingInstallLocation)) installCandidates.Add(existingInstallLocation);
 
@@ -2247,15 +2247,17 @@ namespace GarvidorSetup
             try { Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\Applications\Garvidor.exe", false); } catch { }
             try { Registry.LocalMachine.DeleteSubKeyTree(@"Software\Classes\Applications\Garvidor.exe", false); } catch { }
 
-            // For each of these, the Garvidor ProgID class and the per-user Explorer Open With
-            // entries are cleared.
+            // For each of these, the Garvidor ProgID class, the per-user default class value that
+            // names it and the per-user Explorer Open With entries are cleared. The list holds
+            // every type RegisterFileAssociations registers.
             string[] extensions = {
-                ".pdf", ".docx", ".doc", ".xlsx", ".xls", ".csv",
-                ".png", ".jpg", ".jpeg", ".gif", ".webp", ".bmp", ".svg",
+                ".pdf", ".docx", ".doc", ".xlsx", ".xls", ".csv", ".tsv",
+                ".png", ".jpg", ".jpeg", ".gif", ".webp", ".bmp", ".svg", ".ico", ".avif",
                 ".mp4", ".webm", ".mkv", ".avi", ".mov", ".mpeg", ".mpg", ".m2v", ".m4v",
                 ".wmv", ".asf", ".flv", ".3gp",
                 ".mp3", ".wav", ".ogg", ".m4a", ".flac",
-                ".txt", ".md", ".json", ".js", ".py", ".html", ".css"
+                ".txt", ".md", ".json", ".js", ".py", ".html", ".css",
+                ".htm", ".xhtml", ".markdown", ".log", ".jsx", ".ts", ".tsx", ".java", ".cpp", ".c", ".xml", ".yaml", ".yml"
             };
 
             foreach (string ext in extensions)
@@ -2264,6 +2266,16 @@ namespace GarvidorSetup
                 string progId = "Garvidor" + ext;
                 try { Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\" + progId, false); } catch { }
                 try { Registry.LocalMachine.DeleteSubKeyTree("Software\\Classes\\" + progId, false); } catch { }
+                try
+                {
+                    // The default class is cleared only while it still names the Garvidor ProgID,
+                    // so a handler the user picked later keeps the type.
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + ext, true))
+                    {
+                        if (key != null && progId.Equals(key.GetValue("") as string)) key.DeleteValue("", false);
+                    }
+                }
+                catch { }
 
                 try
                 {
@@ -2776,7 +2788,7 @@ namespace GarvidorSetup
                 case ".docx": case ".doc": return "Garvidor Word Document";
                 case ".xlsx": case ".xls": case ".csv": case ".tsv": return "Garvidor Excel Spreadsheet";
                 case ".png": case ".jpg": case ".jpeg": case ".gif": case ".webp": case ".bmp": case ".svg": case ".ico": case ".avif": return "Garvidor Image File";
-                case ".mp4": case ".webm": case ".mkv": case ".avi": case ".mov": case ".mpeg": case ".mpg": case ".mp3": case ".wav": case ".ogg": case ".m4a": case ".flac": return "Garvidor Media File";
+                case ".mp4": case ".webm": case ".mkv": case ".avi": case ".mov": case ".mpeg": case ".mpg": case ".m2v": case ".m4v": case ".wmv": case ".asf": case ".flv": case ".3gp": case ".mp3": case ".wav": case ".ogg": case ".m4a": case ".flac": return "Garvidor Media File";
                 case ".html": case ".htm": case ".xhtml": return "Garvidor HTML Document";
                 case ".md": case ".markdown": return "Garvidor Markdown Document";
                 default: return "Garvidor Text & Code File";

@@ -178,12 +178,14 @@ namespace ObneVel
 
             string[] exts = new string[]
             {
-                ".pdf", ".docx", ".doc", ".xlsx", ".xls", ".csv", ".png", ".jpg", ".jpeg", ".gif", ".webp", ".bmp", ".svg",
+                ".pdf", ".docx", ".doc", ".xlsx", ".xls", ".csv", ".tsv", ".png", ".jpg", ".jpeg", ".gif", ".webp", ".bmp", ".svg", ".ico", ".avif",
                 ".mp4", ".webm", ".mkv", ".avi", ".mov", ".mpeg", ".mpg", ".m2v", ".m4v", ".wmv", ".asf", ".flv", ".3gp",
-                ".mp3", ".wav", ".ogg", ".m4a", ".flac", ".txt", ".md", ".json", ".js", ".py", ".html", ".css"
+                ".mp3", ".wav", ".ogg", ".m4a", ".flac", ".txt", ".md", ".json", ".js", ".py", ".html", ".css",
+                ".htm", ".xhtml", ".markdown", ".log", ".jsx", ".ts", ".tsx", ".java", ".cpp", ".c", ".xml", ".yaml", ".yml"
             };
 
-            // Clear ProgIDs, OpenWithProgids and OpenWithList per extension
+            // Clear ProgIDs, default classes that name them, OpenWithProgids and OpenWithList per
+            // extension
             foreach (string ext in exts)
             {
                 // The ProgID is the prefix plus the extension, for example ".pdf" gives
@@ -191,6 +193,16 @@ namespace ObneVel
                 string progId = "Garvidor" + ext;
                 try { Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\" + progId, false); } catch { }
                 try { Registry.LocalMachine.DeleteSubKeyTree(@"Software\Classes\" + progId, false); } catch { }
+                try
+                {
+                    // Only a default class that still names the Garvidor ProgID is cleared.
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Classes\" + ext, true))
+                    {
+                        if (key != null && progId.Equals(key.GetValue("") as string))
+                            key.DeleteValue("", false);
+                    }
+                }
+                catch { }
 
                 try
                 {

@@ -112,15 +112,26 @@ namespace Garvidor.Tests
         public void UninstallFromTheWizardRemovesTheFolderAndKeys()
         {
             string folder = NewInstallFolder();
+            string typed = Path.Combine(Path.GetDirectoryName(folder), "Documents");
             try
             {
                 Install(folder);
+                Directory.CreateDirectory(typed);
+                File.WriteAllText(Path.Combine(typed, "notes.txt"), "mine");
+                // What the install writes for .yaml on Windows; Mono's registry stops it after .pdf.
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Classes\.yaml"))
+                    key.SetValue("", "Garvidor.yaml");
+                Registry.CurrentUser.CreateSubKey(@"Software\Classes\Garvidor.yaml").Dispose();
 
                 Wizard.Run(() =>
                 {
                     using (Wizard wizard = new Wizard())
                     {
                         wizard.Click("btnNext");
+                        // A folder typed on the location page before going back is not the install.
+                        wizard.Click("btnNext");
+                        wizard.Get<TextBox>("txtInstallPath").Text = typed;
+                        wizard.Click("btnBack");
                         wizard.Get<RadioButton>("radioActionUninstall").PerformClick();
                         Assert.Equal("Uninstall", wizard.Get<Button>("btnNext").Text);
                         wizard.Click("btnNext");
@@ -132,8 +143,12 @@ namespace Garvidor.Tests
                 });
 
                 Assert.False(Directory.Exists(folder));
+                Assert.True(File.Exists(Path.Combine(typed, "notes.txt")));
                 Assert.Null(Registry.CurrentUser.OpenSubKey(Wizard.UninstallKey));
                 Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\*\shell\Open with Garvidor"));
+                Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\.pdf").GetValue(""));
+                Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\.yaml").GetValue(""));
+                Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\Garvidor.yaml"));
             }
             finally
             {

@@ -28,6 +28,11 @@ namespace Garvidor.Tests
                 key.SetValue("InstallLocation", installed);
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Classes\Garvidor.pdf"))
                 key.SetValue("", "Garvidor PDF Document");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Classes\.pdf"))
+                key.SetValue("", "Other.pdf");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Classes\.yaml"))
+                key.SetValue("", "Garvidor.yaml");
+            Registry.CurrentUser.CreateSubKey(@"Software\Classes\Garvidor.yaml").Dispose();
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(OpenWithList))
             {
                 key.SetValue("a", "Garvidor.exe");
@@ -44,6 +49,9 @@ namespace Garvidor.Tests
                 Assert.False(File.Exists(shortcut));
                 Assert.Null(Registry.CurrentUser.OpenSubKey(Wizard.UninstallKey));
                 Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\Garvidor.pdf"));
+                Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\Garvidor.yaml"));
+                Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\Classes\.yaml").GetValue(""));
+                Assert.Equal("Other.pdf", Registry.CurrentUser.OpenSubKey(@"Software\Classes\.pdf").GetValue(""));
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(OpenWithList))
                 {
                     Assert.Null(key.GetValue("a"));

@@ -137,6 +137,7 @@ namespace Garvidor.Tests
         {
             ObneVel.Program.DeepClean(null);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.pdf", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\.yaml", false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\http", false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.pdf", false);
             string parent = Path.GetDirectoryName(folder);
