@@ -2188,7 +2188,7 @@ namespace GarvidorSetup
                 {
                     // Overwrite is true, so update and repair replace files already in the folder
                     // instead of failing on them.
-                    ZipFileExtensions.ExtractToFile(entry, destPath, true);
+                    entry.ExtractToFile(destPath, true);
                     return; // Success!
                 }
                 catch (Exception)
