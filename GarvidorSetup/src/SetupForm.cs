@@ -2398,26 +2398,26 @@ namespace GarvidorSetup
                     // this account. Such locations are skipped.
                     if (string.IsNullOrEmpty(folder)) continue;
 
-                    string lnk1 = Path.Combine(folder, "Garvidor.lnk");
-                    if (File.Exists(lnk1)) File.Delete(lnk1);
+                    string lnk = Path.Combine(folder, "Garvidor.lnk");
+                    if (File.Exists(lnk)) File.Delete(lnk);
 
-                    string lnk2 = Path.Combine(folder, "Programs", "Garvidor.lnk");
+                    string lnkProg = Path.Combine(folder, "Programs", "Garvidor.lnk");
                     // For the Start Menu root, this is where CreateShortcut puts the Start Menu
                     // link.
-                    if (File.Exists(lnk2)) File.Delete(lnk2);
+                    if (File.Exists(lnkProg)) File.Delete(lnkProg);
 
-                    string dir1 = Path.Combine(folder, "Garvidor");
-                    if (Directory.Exists(dir1))
+                    string dir = Path.Combine(folder, "Garvidor");
+                    if (Directory.Exists(dir))
                     {
                         // A folder that cannot be removed is left, and the remaining locations are
                         // still processed.
-                        try { Directory.Delete(dir1, true); } catch { }
+                        try { Directory.Delete(dir, true); } catch { }
                     }
 
-                    string dir2 = Path.Combine(folder, "Programs", "Garvidor");
-                    if (Directory.Exists(dir2))
+                    string dirProg = Path.Combine(folder, "Programs", "Garvidor");
+                    if (Directory.Exists(dirProg))
                     {
-                        try { Directory.Delete(dir2, true); } catch { }
+                        try { Directory.Delete(dirProg, true); } catch { }
                     }
                 }
                 catch { }
