@@ -1742,8 +1742,7 @@ namespace GarvidorSetup
                 // subtitle is the same English text in every language.
                 lblHeaderTitle.Text = radioActionUninstall.Checked ?
                     GetBtnText("uninstall") : GetBtnText("install");
-                lblHeaderSubtitle.Text = radioActionUninstall.Checked ?
-                    "Please wait..." : "Please wait...";
+                lblHeaderSubtitle.Text = "Please wait...";
             }
             else if (currentStep == 6)
             {
